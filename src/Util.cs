@@ -9,6 +9,17 @@ public class Util
 	public static int CURRENT_MAP;
 	public static string EDITOR_MAP;
 	public static bool landscape = false;
+
+	/// <summary>
+	/// Scene build indices.
+	/// </summary>
+	public static class SCENE
+	{
+		public const int menu = 0;
+		public const int game = 1;
+		public const int editor = 2;
+	}
+
 	public static Dictionary<EDirection , EDirection> oppositeDirecction = new Dictionary<EDirection , EDirection>()
 	{
 		{EDirection.left,EDirection.right},

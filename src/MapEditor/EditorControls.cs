@@ -1,6 +1,5 @@
 namespace MapEditor {
 	using UnityEngine;
-	using Util;
 	/// <summary>
 	/// Tracks up to two touches each frame as normalized screen positions and, while exactly two
 	/// fingers are down, the change in pinch distance since the previous frame.

@@ -18,7 +18,7 @@ namespace MapEditor
         public GameObject savedMapPrefab;
         public InputField currentMapInputField;
         Text _currentMapText;
-        public Button addButtonButton;
+        public UnityEngine.UI.Button addButtonButton;
         public Image addButtonImage;
         /// <summary>
         /// Row objects keyed by map id as a string, the same form stored in "MAPS".
@@ -120,7 +120,7 @@ namespace MapEditor
             savedMap.id = id;
             // The lambda captures id, so each row reloads its own map regardless of later changes
             // to the loop or fields.
-            savedMap.GetComponentInChildren<Button>().onClick.AddListener(delegate
+            savedMap.GetComponentInChildren<UnityEngine.UI.Button>().onClick.AddListener(delegate
             {
                 loadButton(id);
             });

@@ -1,0 +1,41 @@
+// Stand-in for the Java class com.flurry.android.FlurryAgent (Flurry analytics): prints sessions and events.
+using UnityEngine;
+
+namespace com.flurry.android
+{
+	public class FlurryAgent
+	{
+		// The key of the open session, or null when none is open.
+		public static string sessionKey;
+
+		public static void onStartSession(object context, string apiKey)
+		{
+			sessionKey = apiKey;
+			Debug.Report("Flurry: session started " + apiKey);
+		}
+
+		public static void onEndSession(object context)
+		{
+			sessionKey = null;
+			Debug.Report("Flurry: session ended");
+		}
+
+		public static void logEvent(string eventId) { Debug.Report("Flurry: event " + eventId); }
+
+		public static void logEvent(string eventId, java.util.HashMap parameters) { Debug.Report("Flurry: event " + eventId + " " + parameters); }
+
+		public static void onPageView() { Debug.Report("Flurry: page view"); }
+
+		public static void onError(string errorId, string message, string errorClass) { Debug.Report("Flurry: error " + errorId + " " + message + " " + errorClass); }
+
+		public static void setContinueSessionMillis(long milliseconds) { Debug.Report("Flurry: continue session millis " + milliseconds); }
+
+		public static void setLogEnabled(bool enabled) { Debug.Report("Flurry: log enabled " + enabled); }
+
+		public static void setUserID(string userId) { Debug.Report("Flurry: user id " + userId); }
+
+		public static void setAge(int age) { Debug.Report("Flurry: age " + age); }
+
+		public static void setReportLocation(bool reportLocation) { Debug.Report("Flurry: report location " + reportLocation); }
+	}
+}
