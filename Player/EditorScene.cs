@@ -130,7 +130,14 @@ public static partial class Scenes
 		var rp = controller.rPEditorController = rpObj.AddComponent<RPEditorController>();
 		controller.eventListener = rpObj;
 		controller.diamondsText = Text("diamonds", rpObj.transform, "", 0, 850);
-		// TODO: wire RPEditorController fields
+		rp.lastStartMovsText = Text("lastMovsText", rpObj.transform, "", 300, 750);
+		rp.firstStartMovsText = Text("firstMovsText", rpObj.transform, "", 300, 650);
+		var moves = rp.movementButtons = Rect("movementButtons", rpObj.transform).gameObject;
+		UIButton("lastMovsUp", moves.transform, rp.incLastStartMovs, 400, 750);
+		UIButton("lastMovsDown", moves.transform, rp.decLastStartMovs, 200, 750);
+		UIButton("firstMovsUp", moves.transform, rp.incFirstStartMovs, 400, 650);
+		UIButton("firstMovsDown", moves.transform, rp.decFirstStartMovs, 200, 650);
+		UIButton("play", rpObj.transform, rp.play, 400, 850);
 
 		Obj("TouchController", null).AddComponent<MapEditor.TouchController>();
 		Obj("MultiTouchButtonController", null).AddComponent<MapEditor.MultiTouchButtonController>().buttonLayer = 1 << 8;

@@ -52,7 +52,7 @@ public static class Prefabs
 	{
 		var go = Obj(name, null);
 		var relic = go.AddComponent<T>();
-		relic.graphic = Sprite("graphic", go.transform, null);
+		relic.graphic = go.AddComponent<SpriteRenderer>();
 		go.AddComponent<BoxCollider2D>();
 		var b = go.AddComponent<global::Button>();
 		b.listener = go;
