@@ -6,7 +6,11 @@ using static Build;
 
 public static partial class Scenes
 {
-	/// <summary>The tile kinds the editor paints: MEData.elements as set in the inspector.</summary>
+	/// <summary>
+	/// The tile kinds the editor knows: MEData.elements as set in the inspector. Relics E to L load and
+	/// show but stay out of the palette, which fits its 8 columns (PaletteController) with the rubber
+	/// and the change button.
+	/// </summary>
 	static readonly string[][] EditorElements =
 	{
 		new[] { "Block", "a" },
@@ -38,7 +42,7 @@ public static partial class Scenes
 		data.nothingTypeString = "0";
 		data.elements = new List<Element>();
 		foreach (var e in EditorElements)
-			data.elements.Add(new Element { name = e[0], typeString = e[1], sprite = Blank(e[0]) });
+			data.elements.Add(new Element { name = e[0], typeString = e[1], sprite = Blank(e[0]), hideInPallete = e[1][0] >= 'E' && e[1][0] <= 'L' });
 		data.backgroundColor = new Color(0.2f, 0.2f, 0.3f, 1);
 		data.bordersColor = Color.white;
 
@@ -46,7 +50,7 @@ public static partial class Scenes
 		camObj.tag = "MainCamera";
 		camObj.AddComponent<Camera>().orthographicSize = 5;
 		camObj.AddComponent<ScreenCapture>().screenshotName = "screenshot";
-		var controls = controller.editorControls = camObj.AddComponent<EditorControls>();
+		controller.editorControls = camObj.AddComponent<EditorControls>();
 		var scroll = controller.scrollCamera = camObj.AddComponent<ScrollCamera>();
 		var scale = controller.editorCameraScale = camObj.AddComponent<EditorCameraScale>();
 
