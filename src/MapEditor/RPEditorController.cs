@@ -54,9 +54,11 @@ namespace MapEditor {
 		}
 
 		/// <summary>
-		/// Sent by PaletteController when the palettes switch; the star texts stay up to date.
+		/// Sent by PaletteController when the palettes switch; the zoom makes room for the palette
+		/// shown and the star texts stay up to date.
 		/// </summary>
 		void changePalette(bool settingsActive) {
+			EditorController.instance.changeToPaintZoom();
 			updateStarsText();
 		}
 
