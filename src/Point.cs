@@ -68,7 +68,7 @@ public struct Point
 		}
 	}
 
-	public string ToString()
+	public override string ToString()
 	{
 		return (x+","+y);
 	}
