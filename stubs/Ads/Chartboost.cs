@@ -62,9 +62,11 @@ namespace ChartboostSDK
 		static readonly HashSet<CBLocation> s_cached = new HashSet<CBLocation>();
 
 		// Makes the kept "Chartboost" object once; it reports didInitialize(true) on its first Update.
+		// When the engine has destroyed it (a new launch), the old state and handlers go too.
 		public static Chartboost Create()
 		{
 			if (s_instance != null) return s_instance;
+			if ((object)s_instance != null) ResetAll();
 			var go = new GameObject("Chartboost");
 			DontDestroyOnLoad(go);
 			s_instance = go.AddComponent<Chartboost>();
@@ -102,7 +104,7 @@ namespace ChartboostSDK
 			s_pending.Enqueue(() => didCloseInterstitial?.Invoke(location));
 		}
 
-		// Host: forgets the SDK's state and every handler (between tests); failLoads is left as it is.
+		// Forgets the SDK's state and every handler (a new launch); failLoads is left as it is.
 		public static void ResetAll()
 		{
 			s_instance = null;

@@ -1,5 +1,6 @@
-// Stand-in for Google's GoogleMobileAds.Api (AdMob): interstitials that load at once and print when shown; no networking.
+// Stand-in for Google's GoogleMobileAds.Api (AdMob): interstitials that load on the next frame and print when shown; no networking.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -35,18 +36,24 @@ namespace GoogleMobileAds.Api
 
 		public InterstitialAd(string adUnitId) { m_adUnitId = adUnitId; }
 
-		// Raises OnAdLoaded, or OnAdFailedToLoad when failLoads is set, before returning.
+		// Raises OnAdLoaded, or OnAdFailedToLoad when failLoads is set, on the next frame, as the SDK
+		// answers after the request has gone out.
 		public void LoadAd(AdRequest request)
 		{
 			if (m_destroyed) return;
-			if (failLoads)
+			bool fail = failLoads;
+			AdEvents.Later(() =>
 			{
-				m_loaded = false;
-				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-				return;
-			}
-			m_loaded = true;
-			OnAdLoaded?.Invoke(this, EventArgs.Empty);
+				if (m_destroyed) return;
+				if (fail)
+				{
+					m_loaded = false;
+					OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+					return;
+				}
+				m_loaded = true;
+				OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			});
 		}
 
 		public bool IsLoaded() { return m_loaded && !m_destroyed; }
@@ -57,9 +64,34 @@ namespace GoogleMobileAds.Api
 			m_loaded = false;
 			Debug.Report("Ad shown: AdMob interstitial " + m_adUnitId);
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
-			OnAdClosed?.Invoke(this, EventArgs.Empty);
+			AdEvents.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
 		}
 
 		public void Destroy() { m_destroyed = true; m_loaded = false; }
+	}
+
+	// The kept "GoogleMobileAds" object that raises the SDK's events on the frame after they happen.
+	class AdEvents : MonoBehaviour
+	{
+		static AdEvents s_instance;
+		static readonly Queue<Action> s_pending = new Queue<Action>();
+
+		internal static void Later(Action action)
+		{
+			if (s_instance == null)
+			{
+				s_pending.Clear();
+				var go = new GameObject("GoogleMobileAds");
+				DontDestroyOnLoad(go);
+				s_instance = go.AddComponent<AdEvents>();
+			}
+			s_pending.Enqueue(action);
+		}
+
+		void Update()
+		{
+			int n = s_pending.Count;
+			for (int i = 0; i < n && s_pending.Count > 0; i++) s_pending.Dequeue()();
+		}
 	}
 }
