@@ -309,7 +309,8 @@ namespace UnityEngine
 			if (eof) return false;
 			if (w is WaitForSeconds) return Time.time >= co.m_until;
 			if (w is Coroutine c) return c.m_done;
-			if (w is WWW www) return www.isDone;
+			// A frame lasts frameTime of real time for the request too, however fast frames are run.
+			if (w is WWW www) return www.isDone || www.Wait(frameTime);
 			return co.m_frame < Time.frameCount;
 		}
 

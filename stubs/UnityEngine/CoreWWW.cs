@@ -42,6 +42,8 @@ namespace UnityEngine
 			}
 		}
 
+		internal bool Wait(float seconds) { return task.Wait(TimeSpan.FromSeconds(seconds)); }
+
 		public void Dispose() { }
 	}
 }
