@@ -127,9 +127,11 @@ public static class Host
 		var go = Engine.FindAll(a[1]).LastOrDefault();
 		if (go != null)
 		{
-			target = Component(go, a[2]);
+			// COMPONENT may be left out: then the first component that has METHOD.
+			var named = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == a[2]);
+			next = named != null ? 3 : 2;
+			target = named ?? go.GetComponents<Component>().First(c => c.GetType().GetMethod(a[2], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
 			type = target.GetType();
-			next = 3;
 		}
 		else
 		{
