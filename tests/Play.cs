@@ -37,6 +37,8 @@ public abstract class Play : IDisposable
 		PlayerPrefs.filePath = null;
 		PlayerPrefs.DeleteAll();
 		Debug.lines.Clear();
+		// The ads' connection check goes to a closed loopback port, never outside.
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
 		if (boot) Host.Boot();
 	}
 
