@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -20,13 +19,6 @@ public static class Build
 		if (parent != null) go.transform.SetParent(parent, false);
 		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
-	}
-
-	public static T Add<T>(GameObject go, Action<T> wire = null) where T : Component
-	{
-		T c = go.AddComponent<T>();
-		if (wire != null) wire(c);
-		return c;
 	}
 
 	public static SpriteRenderer Sprite(string name, Transform parent, string sprite, float x = 0, float y = 0, float z = 0)

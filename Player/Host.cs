@@ -24,14 +24,10 @@ public static class Host
 		Engine.Step();
 	}
 
-	public static void Frames(int count)
-	{
-		for (int i = 0; i < count && !Application.quitRequested; i++) Engine.Step();
-	}
-
 	public static void Wait(float seconds)
 	{
-		Frames(Math.Max(1, (int)Math.Round(seconds / Engine.frameTime)));
+		int frames = Math.Max(1, (int)Math.Round(seconds / Engine.frameTime));
+		for (int i = 0; i < frames && !Application.quitRequested; i++) Engine.Step();
 	}
 
 	/// <summary>Carries out one command line; returns false once the game has quit.</summary>

@@ -42,7 +42,6 @@ namespace ChartboostSDK
 		public static event Action<CBLocation> didClickInterstitial;
 		public static event Action<CBLocation> didCacheInterstitial;
 		public static event Func<CBLocation, bool> shouldDisplayInterstitial;
-		public static event Action<CBLocation> didDisplayInterstitial;
 		public static event Action<CBLocation, CBClickError> didFailToRecordClick;
 		public static event Action<CBLocation, CBImpressionError> didFailToLoadRewardedVideo;
 		public static event Action<CBLocation> didDismissRewardedVideo;
@@ -51,7 +50,6 @@ namespace ChartboostSDK
 		public static event Action<CBLocation> didCacheRewardedVideo;
 		public static event Func<CBLocation, bool> shouldDisplayRewardedVideo;
 		public static event Action<CBLocation, int> didCompleteRewardedVideo;
-		public static event Action<CBLocation> didDisplayRewardedVideo;
 		public static event Action<CBLocation> didCacheInPlay;
 		public static event Action<CBLocation, CBImpressionError> didFailToLoadInPlay;
 		public static event Action didPauseClickForConfirmation;
@@ -100,7 +98,6 @@ namespace ChartboostSDK
 					if (!ask(location)) return;
 			s_cached.Remove(location);
 			Debug.Report("Ad shown: Chartboost interstitial " + location);
-			didDisplayInterstitial?.Invoke(location);
 			s_pending.Enqueue(() => didCloseInterstitial?.Invoke(location));
 		}
 
@@ -112,10 +109,10 @@ namespace ChartboostSDK
 			s_cached.Clear();
 			didInitialize = null; didFailToLoadInterstitial = null; didDismissInterstitial = null;
 			didCloseInterstitial = null; didClickInterstitial = null; didCacheInterstitial = null;
-			shouldDisplayInterstitial = null; didDisplayInterstitial = null; didFailToRecordClick = null;
+			shouldDisplayInterstitial = null; didFailToRecordClick = null;
 			didFailToLoadRewardedVideo = null; didDismissRewardedVideo = null; didCloseRewardedVideo = null;
 			didClickRewardedVideo = null; didCacheRewardedVideo = null; shouldDisplayRewardedVideo = null;
-			didCompleteRewardedVideo = null; didDisplayRewardedVideo = null; didCacheInPlay = null;
+			didCompleteRewardedVideo = null; didCacheInPlay = null;
 			didFailToLoadInPlay = null; didPauseClickForConfirmation = null; willDisplayVideo = null;
 		}
 

@@ -9,16 +9,11 @@ namespace GoogleMobileAds.Api
 	{
 		public class Builder
 		{
-			public Builder AddTestDevice(string deviceId) { return this; }
-
 			public AdRequest Build() { return new AdRequest(); }
 		}
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class InterstitialAd
 	{
@@ -26,13 +21,12 @@ namespace GoogleMobileAds.Api
 		public static bool failLoads;
 
 		readonly string m_adUnitId;
-		bool m_loaded, m_destroyed;
+		bool m_loaded;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<EventArgs> OnAdOpening;
 		public event EventHandler<EventArgs> OnAdClosed;
-		public event EventHandler<EventArgs> OnAdLeavingApplication;
 
 		public InterstitialAd(string adUnitId) { m_adUnitId = adUnitId; }
 
@@ -40,15 +34,13 @@ namespace GoogleMobileAds.Api
 		// answers after the request has gone out.
 		public void LoadAd(AdRequest request)
 		{
-			if (m_destroyed) return;
 			bool fail = failLoads;
 			AdEvents.Later(() =>
 			{
-				if (m_destroyed) return;
 				if (fail)
 				{
 					m_loaded = false;
-					OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+					OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
 					return;
 				}
 				m_loaded = true;
@@ -56,7 +48,7 @@ namespace GoogleMobileAds.Api
 			});
 		}
 
-		public bool IsLoaded() { return m_loaded && !m_destroyed; }
+		public bool IsLoaded() { return m_loaded; }
 
 		public void Show()
 		{
@@ -66,8 +58,6 @@ namespace GoogleMobileAds.Api
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			AdEvents.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
 		}
-
-		public void Destroy() { m_destroyed = true; m_loaded = false; }
 	}
 
 	// The kept "GoogleMobileAds" object that raises the SDK's events on the frame after they happen.

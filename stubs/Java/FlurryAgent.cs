@@ -5,18 +5,13 @@ namespace com.flurry.android
 {
 	public class FlurryAgent
 	{
-		// The key of the open session, or null when none is open.
-		public static string sessionKey;
-
 		public static void onStartSession(object context, string apiKey)
 		{
-			sessionKey = apiKey;
 			Debug.Report("Flurry: session started " + apiKey);
 		}
 
 		public static void onEndSession(object context)
 		{
-			sessionKey = null;
 			Debug.Report("Flurry: session ended");
 		}
 

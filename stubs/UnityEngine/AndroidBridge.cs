@@ -9,14 +9,6 @@ namespace UnityEngine
 #pragma warning disable CS8981 // jvalue is Unity's (and JNI's) own lower-case name
 	public struct jvalue
 	{
-		public bool z;
-		public sbyte b;
-		public char c;
-		public short s;
-		public int i;
-		public long j;
-		public float f;
-		public double d;
 		public IntPtr l;
 	}
 #pragma warning restore CS8981
@@ -118,15 +110,6 @@ namespace UnityEngine
 			return JavaHandles.Result<T>(JavaHandles.Invoke(m, null, a));
 		}
 
-		public void Call(string methodName, params object[] args) { Call<object>(methodName, args); }
-
-		public T Call<T>(string methodName, params object[] args)
-		{
-			object[] a = JavaHandles.Unwrap(args);
-			var m = JavaHandles.Pick(m_class.GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(x => x.Name == methodName), a, m_class.FullName + "." + methodName);
-			return JavaHandles.Result<T>(JavaHandles.Invoke(m, m_object, a));
-		}
-
 		public T GetStatic<T>(string fieldName)
 		{
 			var f = m_class.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
@@ -181,25 +164,10 @@ namespace UnityEngine
 			var values = new jvalue[args.Length];
 			for (int k = 0; k < args.Length; k++)
 			{
-				switch (args[k])
-				{
-					case bool v: values[k].z = v; break;
-					case sbyte v: values[k].b = v; break;
-					case char v: values[k].c = v; break;
-					case short v: values[k].s = v; break;
-					case int v: values[k].i = v; break;
-					case long v: values[k].j = v; break;
-					case float v: values[k].f = v; break;
-					case double v: values[k].d = v; break;
-					case AndroidJavaObject o: values[k].l = o.GetRawObject(); break;
-					case string str: values[k].l = JavaHandles.Add(new java.lang.String(str)); break;
-					default: values[k].l = JavaHandles.Add(args[k]); break;
-				}
+				values[k].l = args[k] is AndroidJavaObject o ? o.GetRawObject() : JavaHandles.Add(args[k]);
 			}
 			return values;
 		}
-
-		public static void DeleteJNIArgArray(object[] args, jvalue[] values) { }
 
 		static int CountParameters(string signature)
 		{
@@ -222,21 +190,8 @@ namespace UnityEngine
 			var m = (MethodInfo)JavaHandles.Get(methodID);
 			var ps = m.GetParameters();
 			var a = new object[ps.Length];
-			for (int k = 0; k < ps.Length; k++) a[k] = FromJValue(args[k], ps[k].ParameterType);
+			for (int k = 0; k < ps.Length; k++) a[k] = JavaHandles.Get(args[k].l);
 			return JavaHandles.Add(JavaHandles.Invoke(m, m.IsStatic ? null : JavaHandles.Get(obj), a));
-		}
-
-		static object FromJValue(jvalue v, Type t)
-		{
-			if (t == typeof(bool)) return v.z;
-			if (t == typeof(sbyte)) return v.b;
-			if (t == typeof(char)) return v.c;
-			if (t == typeof(short)) return v.s;
-			if (t == typeof(int)) return v.i;
-			if (t == typeof(long)) return v.j;
-			if (t == typeof(float)) return v.f;
-			if (t == typeof(double)) return v.d;
-			return JavaHandles.Get(v.l);
 		}
 	}
 }

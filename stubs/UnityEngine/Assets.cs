@@ -8,15 +8,9 @@ namespace UnityEngine
 {
 	public class TextAsset : Object
 	{
-		string m_text;
+		public TextAsset(string text) { this.text = text; }
 
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { m_text = text ?? ""; }
-
-		public string text { get { return m_text; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_text); } }
-
-		public override string ToString() { return m_text; }
+		public string text { get; }
 	}
 
 	public class Sprite : Object
@@ -28,10 +22,6 @@ namespace UnityEngine
 		// The size in world units at 100 pixels a unit, centred on the pivot.
 		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(m_widthPx / PixelsPerUnit, m_heightPx / PixelsPerUnit, 0)); } }
 
-		public Rect rect { get { return new Rect(0, 0, m_widthPx, m_heightPx); } }
-
-		public float pixelsPerUnit { get { return PixelsPerUnit; } }
-
 		// Host: a blank sprite of the given pixel size.
 		public static Sprite Create(int widthPx, int heightPx, string name)
 		{
@@ -39,10 +29,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class AudioClip : Object
-	{
-		public float length { get; internal set; }
-	}
+	public class AudioClip : Object { }
 
 	public class Texture2D : Object
 	{
@@ -99,7 +86,7 @@ namespace UnityEngine
 
 		static uint[] s_crcTable;
 
-		internal static uint Crc32(byte[] data)
+		static uint Crc32(byte[] data)
 		{
 			if (s_crcTable == null)
 			{
@@ -132,13 +119,8 @@ namespace UnityEngine
 				ReadPngSize(basePath + ".png", out int w, out int h);
 				return Sprite.Create(w, h, name);
 			}
-			if (type.IsAssignableFrom(typeof(Texture2D)) && File.Exists(basePath + ".png"))
-			{
-				ReadPngSize(basePath + ".png", out int w, out int h);
-				return new Texture2D(w, h) { name = name };
-			}
 			if (type.IsAssignableFrom(typeof(AudioClip)) && File.Exists(basePath + ".wav"))
-				return new AudioClip { name = name, length = WavLength(basePath + ".wav") };
+				return new AudioClip { name = name };
 			return null;
 		}
 
@@ -149,15 +131,6 @@ namespace UnityEngine
 			using (var f = File.OpenRead(file)) f.ReadAtLeast(head, head.Length, false);
 			width = (head[16] << 24) | (head[17] << 16) | (head[18] << 8) | head[19];
 			height = (head[20] << 24) | (head[21] << 16) | (head[22] << 8) | head[23];
-		}
-
-		// Seconds of sound in a plain PCM WAV (0 when the header is not the simple 44-byte one).
-		static float WavLength(string file)
-		{
-			var b = File.ReadAllBytes(file);
-			if (b.Length < 44) return 0;
-			int byteRate = BitConverter.ToInt32(b, 28);
-			return byteRate > 0 ? (b.Length - 44) / (float)byteRate : 0;
 		}
 	}
 }

@@ -15,33 +15,11 @@ namespace UnityEngine
 
 		public override string name { get { return m_go.name; } set { m_go.name = value; } }
 
-		public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-
-		public bool CompareTag(string t) { return m_go.tag == t; }
-
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-
-		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-
-		public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
 
 		public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
 
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_go.GetComponentInChildren<T>(includeInactive); }
-
 		public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(); }
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-
-		public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
-
-		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
-
-		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
-
-		public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, options); }
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -49,8 +27,6 @@ namespace UnityEngine
 		bool m_enabled = true;
 
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-
-		public bool isActiveAndEnabled { get { return m_enabled && m_go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -59,12 +35,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool m_started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_done = true; }
-
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

@@ -83,8 +83,6 @@ namespace UnityEngine
 			return go;
 		}
 
-		public static string SceneName(int index) { return scenes.ContainsKey(index) ? scenes[index].Key : null; }
-
 		internal static void RequestScene(int index) { pendingScene = index; }
 
 		internal static void RequestScene(string name)
@@ -269,12 +267,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (var co in coroutines)
-				if (co.m_owner == (object)owner) co.m_done = true;
-		}
-
 		static void Advance(Coroutine co)
 		{
 			while (!co.m_done)
@@ -362,7 +354,7 @@ namespace UnityEngine
 			c.m_destroyed = true;
 		}
 
-		internal static Object Instantiate(Object original, Transform parent)
+		internal static Object Instantiate(Object original)
 		{
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
@@ -376,7 +368,6 @@ namespace UnityEngine
 			}
 			finally { building--; }
 			clone.name = src.name + "(Clone)";
-			if (parent != null) clone.transform.SetParent(parent, false);
 			if (building == 0) Awaken(clone);
 			return map[original];
 		}

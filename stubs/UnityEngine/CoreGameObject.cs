@@ -60,8 +60,6 @@ namespace UnityEngine
 			if (value && activeInHierarchy) Engine.Awaken(this);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type type)
@@ -83,8 +81,6 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
-		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -99,16 +95,6 @@ namespace UnityEngine
 			if (go.m_destroyed || (!includeInactive && !go.activeInHierarchy)) return;
 			list.AddRange(go.m_components.Where(c => !c.m_destroyed).OfType<T>());
 			foreach (var child in go.m_transform.m_children.ToList()) Collect(child.m_go, includeInactive, list);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-			{
-				var c = t.m_go.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
 		}
 
 		public void SendMessage(string methodName) { Send(methodName, null, false, SendMessageOptions.RequireReceiver); }

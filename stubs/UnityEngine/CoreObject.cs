@@ -32,15 +32,9 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null); }
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Instantiate(original, parent); }
-
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
-
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, false); }
 
 		public static void DestroyImmediate(Object obj) { Engine.Destroy(obj, true); }
 

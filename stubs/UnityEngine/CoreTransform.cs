@@ -13,8 +13,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Vector3 eulerAngles;
 
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-
 		public Vector3 lossyScale
 		{
 			get
@@ -48,8 +46,6 @@ namespace UnityEngine
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
 
 		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
-
-		public void SetParent(Transform p) { SetParent(p, true); }
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -87,15 +83,6 @@ namespace UnityEngine
 			m_parent.m_children.Remove(this);
 			m_parent.m_children.Insert(0, this);
 		}
-
-		public void SetAsLastSibling()
-		{
-			if (m_parent == null) return;
-			m_parent.m_children.Remove(this);
-			m_parent.m_children.Add(this);
-		}
-
-		public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
 
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_children).GetEnumerator(); }
 	}

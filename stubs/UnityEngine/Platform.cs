@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static void Log(object message) { Report(Str(message)); }
 		public static void LogWarning(object message) { Report("Warning: " + Str(message)); }
 		public static void LogError(object message) { Report("Error: " + Str(message)); }
-		public static void LogException(Exception e) { Report("Error: " + e); }
 
 		static string Str(object o) { return o == null ? "Null" : o.ToString(); }
 	}
@@ -83,17 +82,12 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public static class Input
@@ -107,33 +101,19 @@ namespace UnityEngine
 
 		public static int touchCount { get { return s_touches.Count; } }
 
-		public static Touch GetTouch(int index) { return s_touches[index]; }
-
 		public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
 
 		// The mouse stands for the first finger.
 		public static bool GetMouseButton(int button) { return button == 0 && s_touches.Count > 0; }
 
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_touches.Any(t => t.phase == TouchPhase.Began); }
-
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_mouseUp; }
-
-		public static Vector3 mousePosition { get { return s_touches.Count > 0 ? (Vector3)s_touches[0].position : Vector3.zero; } }
 
 		// Host: puts a finger down, or moves it while down.
 		public static void SetTouch(int fingerId, Vector2 position)
 		{
 			int i = s_touches.FindIndex(t => t.fingerId == fingerId);
-			if (i < 0)
-			{
-				s_touches.Add(new Touch { fingerId = fingerId, position = position, phase = TouchPhase.Began, tapCount = 1 });
-				return;
-			}
-			Touch t = s_touches[i];
-			t.deltaPosition = position - t.position;
-			if (t.phase != TouchPhase.Began || t.deltaPosition != Vector2.zero) t.phase = TouchPhase.Moved;
-			t.position = position;
-			s_touches[i] = t;
+			if (i < 0) s_touches.Add(new Touch { fingerId = fingerId, position = position });
+			else s_touches[i] = new Touch { fingerId = fingerId, position = position };
 		}
 
 		// Host: lifts a finger.
@@ -147,18 +127,11 @@ namespace UnityEngine
 		// Host: the key reads as pressed during the next frame only.
 		public static void PressKey(KeyCode key) { s_keysDown.Add(key); }
 
-		// Engine: after each frame, key downs and mouse-up end and fingers that did not move become stationary.
+		// Engine: after each frame, key downs and mouse-up end.
 		public static void EndFrame()
 		{
 			s_keysDown.Clear();
 			s_mouseUp = false;
-			for (int i = 0; i < s_touches.Count; i++)
-			{
-				Touch t = s_touches[i];
-				t.phase = TouchPhase.Stationary;
-				t.deltaPosition = Vector2.zero;
-				s_touches[i] = t;
-			}
 		}
 
 		// Host: lifts every finger and forgets pressed keys.
@@ -182,8 +155,8 @@ namespace UnityEngine
 			set { s_filePath = value; Reload(); }
 		}
 
-		// Re-reads the file (or empties memory when there is no file).
-		public static void Reload()
+		// Reads the file (or empties memory when there is no file).
+		static void Reload()
 		{
 			s_values = new Dictionary<string, object>();
 			if (s_filePath == null || !File.Exists(s_filePath)) return;
@@ -227,11 +200,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type type;
-		public RequireComponent(Type type) { this.type = type; }
-	}
 }

@@ -9,31 +9,23 @@ namespace UnityEngine
 		bool m_enabled = true;
 
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-
-		public int sortingOrder { get; set; }
 	}
 
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1;
 	}
 
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 5;
-		public bool orthographic { get; set; } = true;
-		public Color backgroundColor { get; set; } = Color.black;
 
 		// The first enabled camera on an active object tagged "MainCamera".
 		public static Camera main
@@ -94,22 +86,12 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Vector2 point { get; internal set; }
-		public float distance { get; internal set; }
-
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
 	public static class Physics2D
 	{
-		public const int DefaultRaycastLayers = -5;
-
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
-
 		// Only rays that start inside a collider are modelled (the game casts along z from a touch
 		// point): the hit is the enabled box on an active object in the mask that contains the origin;
 		// among several, the one with the smallest world z, then the most recently created.
@@ -124,44 +106,19 @@ namespace UnityEngine
 				float z = box.transform.position.z, bz = best.transform.position.z;
 				if (z < bz || (z == bz && box.gameObject.m_order > best.gameObject.m_order)) best = box;
 			}
-			var hit = new RaycastHit2D();
-			if (best != null) { hit.collider = best; hit.point = origin; hit.distance = 0; }
-			return hit;
+			return new RaycastHit2D { collider = best };
 		}
 	}
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1;
-		public float pitch { get; set; } = 1;
-		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public bool isPlaying { get; private set; }
 
 		// There is no audio device: playing prints what plays.
-		public void Play()
-		{
-			if (clip == null) return;
-			isPlaying = true;
-			Report(clip, volume);
-		}
-
-		public void Stop() { isPlaying = false; }
-
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
-
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			if (clip == null) return;
-			Report(clip, volume * volumeScale);
-		}
-
-		void Report(AudioClip c, float v)
-		{
-			if (mute) return;
-			Debug.Report("Sound: " + c.name + " volume " + v.ToString("0.##", CultureInfo.InvariantCulture));
+			Debug.Report("Sound: " + clip.name + " volume " + (volume * volumeScale).ToString("0.##", CultureInfo.InvariantCulture));
 		}
 	}
 }

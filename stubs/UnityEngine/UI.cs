@@ -5,16 +5,11 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	// Canvas and CanvasGroup live in UnityEngine itself, as in Unity.
-	public class Canvas : Behaviour
-	{
-		public int sortingOrder { get; set; }
-	}
+	public class Canvas : Behaviour { }
 
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha { get; set; } = 1;
-		public bool interactable { get; set; } = true;
-		public bool blocksRaycasts { get; set; } = true;
 	}
 }
 
@@ -26,10 +21,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		internal List<Delegate> m_listeners = new List<Delegate>();
-
-		public int GetPersistentEventCount() { return 0; }
-
-		public void RemoveAllListeners() { m_listeners.Clear(); }
 
 		// A copy of the event for an instantiated object: a listener whose target maps to another
 		// object is bound to that object with the same method; other listeners are kept as they are.
@@ -54,8 +45,6 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction call) { m_listeners.Add(call); }
 
-		public void RemoveListener(UnityAction call) { m_listeners.Remove(call); }
-
 		public void Invoke()
 		{
 			foreach (var d in m_listeners.ToArray()) ((UnityAction)d)();
@@ -71,8 +60,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { m_listeners.Add(call); }
-
-		public void RemoveListener(UnityAction<T0> call) { m_listeners.Remove(call); }
 
 		public void Invoke(T0 arg0)
 		{
@@ -94,7 +81,6 @@ namespace UnityEngine.UI
 	public class CanvasScaler : Behaviour
 	{
 		public float matchWidthOrHeight { get; set; }
-		public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
 	}
 
 	public class Graphic : Behaviour
@@ -107,7 +93,6 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : MaskableGraphic
@@ -115,21 +100,7 @@ namespace UnityEngine.UI
 		public Sprite sprite { get; set; }
 	}
 
-	public class Selectable : Behaviour
-	{
-		public bool interactable { get; set; } = true;
-
-		// Whether a tap would reach it: enabled, interactable, active, and no parent CanvasGroup
-		// turning interaction off.
-		public bool IsInteractable()
-		{
-			if (!enabled || !interactable || !gameObject.activeInHierarchy) return false;
-			for (Transform t = transform; t != null; t = t.parent)
-				foreach (var g in t.gameObject.GetComponents<CanvasGroup>())
-					if (g.enabled && !g.interactable) return false;
-			return true;
-		}
-	}
+	public class Selectable : Behaviour { }
 
 	public class Button : Selectable
 	{
@@ -137,17 +108,16 @@ namespace UnityEngine.UI
 
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
-		// Host: a tap on the button; nothing happens unless it is interactable.
+		// Host: a tap on the button; a disabled or inactive button does nothing.
 		public void Press()
 		{
-			if (IsInteractable()) onClick.Invoke();
+			if (enabled && gameObject.activeInHierarchy) onClick.Invoke();
 		}
 	}
 
 	public class InputField : Selectable
 	{
 		public class OnChangeEvent : UnityEvent<string> { }
-		public class SubmitEvent : UnityEvent<string> { }
 
 		string m_text = "";
 
@@ -155,7 +125,6 @@ namespace UnityEngine.UI
 		public Text textComponent { get; set; }
 
 		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 
 		// Setting a different value fires onValueChanged with it; the same value fires nothing.
 		public string text
