@@ -149,11 +149,13 @@ namespace UnityEngine
 					if (r is IEnumerator e) StartCoroutine(mb, e);
 				}
 			}
-			foreach (var mb in Behaviours())
-				if (mb.m_started && Alive(mb)) Call(mb, "Update");
+			// Behaviours made during Update have not started, so the same list serves LateUpdate.
+			var started = Behaviours().Where(mb => mb.m_started).ToList();
+			foreach (var mb in started)
+				if (Alive(mb)) Call(mb, "Update");
 			RunCoroutines(false);
-			foreach (var mb in Behaviours())
-				if (mb.m_started && Alive(mb)) Call(mb, "LateUpdate");
+			foreach (var mb in started)
+				if (Alive(mb)) Call(mb, "LateUpdate");
 			foreach (var cam in Object.FindObjectsOfType<Camera>())
 				foreach (var c in cam.gameObject.Live())
 					if (c is MonoBehaviour mb && mb.m_awoken) Call(mb, "OnPostRender");
