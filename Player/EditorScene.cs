@@ -46,10 +46,7 @@ public static partial class Scenes
 		data.backgroundColor = new Color(0.2f, 0.2f, 0.3f, 1);
 		data.bordersColor = Color.white;
 
-		var camObj = Obj("Main Camera", null, 0, 0, -10);
-		camObj.tag = "MainCamera";
-		camObj.AddComponent<Camera>().orthographicSize = 5;
-		camObj.AddComponent<ScreenCapture>().screenshotName = "screenshot";
+		var camObj = MainCamera(5).gameObject;
 		controller.editorControls = camObj.AddComponent<EditorControls>();
 		var scroll = controller.scrollCamera = camObj.AddComponent<ScrollCamera>();
 		var scale = controller.editorCameraScale = camObj.AddComponent<EditorCameraScale>();
