@@ -83,7 +83,7 @@ public static partial class Scenes
 			var b = go.AddComponent<MapEditor.Button>();
 			b.listener = settingsObj;
 			b.message = SettingsMessages[i];
-			b.onButtonDown = false;
+			b.onButtonDown = true;
 		}
 
 		// Save panel: the list of saved maps on the left, with the name field, add and bin buttons.

@@ -85,7 +85,11 @@ public class EditorTests : Play
 		Assert.Equal('0', Tile(4, 0));
 		Assert.Equal("0920" + "00000A000" + "000000000" + "000a00000" + new string('0', 153) + "50A", MapString());
 		Press("Change");
-		Assert.NotNull(Find("incTop"));
+		// The settings palette still answers after a paint stroke: a row less, then the paint palette again.
+		Press("decTop");
+		Assert.Equal(19, EditorController.instance.editorGenerateMap.height);
+		Press("clickChange");
+		Assert.True(Find("Rubber").activeInHierarchy);
 		NoErrors();
 	}
 
