@@ -14,11 +14,21 @@ public static class Host
 {
 	static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 
-	/// <summary>Registers everything and opens the menu scene, as the player does at launch.</summary>
-	public static void Boot()
+	/// <summary>
+	/// Registers everything and opens the menu scene, as the player does at launch. The given set lines
+	/// are the inspector's values: they reach the menu scene's objects each time it is built, before they wake.
+	/// </summary>
+	public static void Boot(params string[] inspector)
 	{
 		Engine.Reset();
-		Scenes.Register();
+		Scenes.Register(() =>
+		{
+			foreach (var line in inspector)
+			{
+				try { var a = Split(line); Set(Component(Find(a[1]), a[2]), a[3], a[4]); }
+				catch (Exception e) { Console.WriteLine("Command failed: " + (e.InnerException ?? e).Message); }
+			}
+		});
 		Prefabs.Register();
 		Engine.LoadScene(Util.SCENE.menu);
 		Engine.Step();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -12,10 +13,13 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		PlayerPrefs.filePath = Environment.GetEnvironmentVariable("PLAYER_PREFS") ?? "playerprefs.json";
-		Host.Boot();
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		// set lines before any other command are the menu scene's inspector values.
+		var inspector = new List<string>();
 		string line;
-		while ((line = input.ReadLine()) != null)
+		while ((line = input.ReadLine()) != null && line.TrimStart().StartsWith("set ")) inspector.Add(line);
+		Host.Boot(inspector.ToArray());
+		for (; line != null; line = input.ReadLine())
 		{
 			try
 			{

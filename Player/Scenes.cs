@@ -7,9 +7,10 @@ using static Build;
 /// </summary>
 public static partial class Scenes
 {
-	public static void Register()
+	/// <summary>The scenes; inspector sets the menu scene's inspector values once it is built.</summary>
+	public static void Register(System.Action inspector)
 	{
-		Engine.RegisterScene(Util.SCENE.menu, "menu", Menu);
+		Engine.RegisterScene(Util.SCENE.menu, "menu", () => { Menu(); inspector(); });
 		Engine.RegisterScene(Util.SCENE.game, "game", Game);
 		Engine.RegisterScene(Util.SCENE.editor, "editor", Editor);
 	}

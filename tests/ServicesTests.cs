@@ -144,17 +144,10 @@ public class ServicesTests : Play, IDisposable
 		Restart();
 		Assert.Equal(1, Shown("Chartboost interstitial Default"));
 
-		// A new AdsManager with the inspector's mode set to chartboostFirst: Chartboost before any failure.
-		Engine.Reset();
+		// A new launch with the menu scene's AdsManager set to chartboostFirst: Chartboost before any failure.
 		InterstitialAd.failLoads = false;
-		Scenes.Register();
-		Prefabs.Register();
-		var go = new GameObject("AdsManager");
-		go.SetActive(false);
-		go.AddComponent<AdsManager>().mode = AdsManager.EMode.chartboostFirst;
-		go.SetActive(true);
 		Debug.lines.Clear();
-		Engine.LoadScene(Util.SCENE.menu);
+		Host.Boot("set AdsManager AdsManager mode chartboostFirst");
 		Online();
 		Tap(Find("1"));
 		Restart();
