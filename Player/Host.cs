@@ -176,6 +176,8 @@ public static class Host
 			if (sprite != null) sb.Append(" sprite=").Append(sprite.name);
 			string text = tm != null ? tm.text : tx != null ? tx.text : null;
 			if (text != null) sb.Append(" text=\"").Append(text.Replace("\n", "\\n")).Append('"');
+			var slider = go.GetComponent<UnityEngine.UI.Slider>();
+			if (slider != null) sb.Append(" value=").Append(slider.value.ToString(inv));
 			sb.AppendLine();
 		}
 		return sb.ToString();

@@ -129,8 +129,11 @@ public static class Prefabs
 	static GameObject SettingsMenu()
 	{
 		var canvas = Canvas("SettingsMenu", null);
-		canvas.gameObject.AddComponent<AndroidVolume>();
+		var wiring = canvas.gameObject.AddComponent<SettingsMenuWiring>();
+		wiring.volume = canvas.gameObject.AddComponent<AndroidVolume>();
 		Image("volumeIcon", canvas.transform, "volume");
+		wiring.slider = Image("volumeSlider", canvas.transform, "slider", 0, -100).gameObject.AddComponent<Slider>();
+		UIButton("close", canvas.transform, wiring.close, 0, -250);
 		return canvas.gameObject;
 	}
 

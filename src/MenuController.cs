@@ -118,7 +118,8 @@ public class MenuController : MonoBehaviour
 
 	void Update()
 	{
-		if (Util.clickBackButton()) 
+		// With the exit dialog open the press is left to the dialog, which closes.
+		if (!MenuExit.created && Util.clickBackButton()) 
 		{
 			MenuExit.instantiate ();
 		}

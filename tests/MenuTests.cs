@@ -135,10 +135,10 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void BackKeyOpensOneSpanishExitDialogThatCancelsAndQuits()
+	public void BackKeyOpensASpanishExitDialogThatBackAndCancelCloseAndExitQuits()
 	{
 		Launch();
-		Run("lang Catalan", "key escape", "key escape");
+		Run("lang Catalan", "key escape");
 		Assert.Single(Engine.FindAll("ExitMenu(Clone)"));
 		Assert.Equal("cancelar", Find<UnityEngine.UI.Text>("cancelText").text);
 		Assert.Equal("salir", Find<UnityEngine.UI.Text>("exitText").text);
@@ -146,12 +146,14 @@ public class MenuTests : Play
 		Wait(1);
 		Assert.Equal(0f, Scroll().scrollPosition);
 
-		Run("click cancel");
+		Run("key escape");
 		Assert.Null(Find("ExitMenu(Clone)"));
 		Swipe(Find("6"), -600);
 		Wait(1);
 		Assert.Equal(1f, Scroll().scrollPosition);
 
+		Run("key escape", "click cancel");
+		Assert.Null(Find("ExitMenu(Clone)"));
 		Run("key escape");
 		Assert.False(Host.Run("click exit"));
 		Assert.True(Printed("Flurry: session ended"));
@@ -159,13 +161,21 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void SettingsButtonOpensTheSettingsWithTheDeviceVolume()
+	public void SettingsMenuShowsAndSetsTheDeviceVolumeAndCloses()
 	{
+		pelrorix.VolumeManager.volume = 10;
 		Launch();
 		Tap(Find("settings"));
-		var volume = Find<AndroidVolume>("SettingsMenu(Clone)");
-		Assert.Equal(pelrorix.VolumeManager.volume, volume.androidVolume);
-		Assert.Equal(pelrorix.VolumeManager.volume / 15f, volume.volume, 3);
+		Wait(0.1f);
+		Assert.Equal(10 / 15f, Find<UnityEngine.UI.Slider>("volumeSlider").value);
+		Run("set volumeSlider Slider value 0.4");
+		Assert.Equal(6, pelrorix.VolumeManager.volume);
+		Assert.Equal("Volume: 10 -> 6", Debug.lines.Single(l => l.StartsWith("Volume")));
+		Run("click close");
+		Assert.Null(Find("SettingsMenu(Clone)"));
+		Tap(Find("settings"));
+		Wait(0.1f);
+		Assert.Equal(0.4f, Find<UnityEngine.UI.Slider>("volumeSlider").value);
 		NoErrors();
 	}
 

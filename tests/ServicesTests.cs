@@ -12,7 +12,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Ads, analytics, device volume, screen capture, editor tools and the small components. Each test
+/// Ads, analytics, screen capture, editor tools and the small components. Each test
 /// runs with a loopback web responder behind http_proxy and a scratch copy of the Assets folder.
 /// </summary>
 public class ServicesTests : Play, IDisposable
@@ -174,17 +174,6 @@ public class ServicesTests : Play, IDisposable
 		Assert.Equal(2, Debug.lines.Count(l => l == "Flurry: session started ANDROID_FLURRY_KEY"));
 		Assert.False(Host.Run("quit"));
 		Assert.Equal("Flurry: session ended", Debug.lines.Last());
-		NoErrors();
-	}
-
-	[Fact]
-	public void SettingsMenuReadsAndWritesTheDeviceVolume()
-	{
-		Tap(Find("settings"));
-		Assert.Equal(0.6f, Find<AndroidVolume>("SettingsMenu(Clone)").volume, 4);
-		Run("call SettingsMenu(Clone) AndroidVolume setVolume 0.5");
-		Assert.Equal(8, pelrorix.VolumeManager.volume);
-		Assert.True(Printed("Volume: 9 -> 8"));
 		NoErrors();
 	}
 

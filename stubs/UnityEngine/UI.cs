@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI: Canvas and CanvasGroup, UnityEngine.Events (UnityEvent), UnityEngine.UI (CanvasScaler, Text, Image, Button, InputField).
+// Stand-in for Unity's UI: Canvas and CanvasGroup, UnityEngine.Events (UnityEvent), UnityEngine.UI (CanvasScaler, Text, Image, Button, Slider, InputField).
 using System;
 using System.Collections.Generic;
 
@@ -112,6 +112,27 @@ namespace UnityEngine.UI
 		public void Press()
 		{
 			if (enabled && gameObject.activeInHierarchy) onClick.Invoke();
+		}
+	}
+
+	public class Slider : Selectable
+	{
+		public class SliderEvent : UnityEvent<float> { }
+
+		float m_value;
+
+		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+
+		// Setting a different value, as a drag does, fires onValueChanged with it.
+		public float value
+		{
+			get { return m_value; }
+			set
+			{
+				if (value == m_value) return;
+				m_value = value;
+				onValueChanged.Invoke(value);
+			}
 		}
 	}
 
