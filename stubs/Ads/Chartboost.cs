@@ -12,23 +12,13 @@ namespace ChartboostSDK
 		CBLocation(string name) { m_name = name; }
 
 		public static readonly CBLocation Default = new CBLocation("Default");
-		public static readonly CBLocation Startup = new CBLocation("Startup");
-		public static readonly CBLocation HomeScreen = new CBLocation("Home Screen");
-		public static readonly CBLocation GameOver = new CBLocation("Game Over");
-		public static readonly CBLocation LevelComplete = new CBLocation("Level Complete");
 
 		public override string ToString() { return m_name; }
 	}
 
-	public enum CBImpressionError
-	{
-		Internal, InternetUnavailable, TooManyConnections, WrongOrientation, FirstSessionInterstitialsDisabled,
-		NetworkFailure, NoAdFound, SessionNotStarted, ImpressionAlreadyVisible, NoHostActivity, UserCancellation,
-		InvalidLocation, VideoUnAvailable, VideoIdMissing, ErrorPlayingVideo, InvalidResponse, AssetsDownloadFailure,
-		ErrorCreatingView, ErrorDisplayingView
-	}
+	public enum CBImpressionError { NoAdFound }
 
-	public enum CBClickError { UriInvalid, UriUnrecognized, AgeGateFailure, NoHostActivity, Internal }
+	public enum CBClickError { }
 
 	public class Chartboost : MonoBehaviour
 	{

@@ -1,8 +1,5 @@
 // Stand-in for the Java class android.app.Activity: the game's activity, passed around as a handle only.
 namespace android.app
 {
-	public class Activity
-	{
-		public override string ToString() { return "UnityPlayerActivity"; }
-	}
+	public class Activity { }
 }

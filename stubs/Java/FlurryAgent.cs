@@ -20,17 +20,5 @@ namespace com.flurry.android
 		public static void logEvent(string eventId, java.util.HashMap parameters) { Debug.Report("Flurry: event " + eventId + " " + parameters); }
 
 		public static void onPageView() { Debug.Report("Flurry: page view"); }
-
-		public static void onError(string errorId, string message, string errorClass) { Debug.Report("Flurry: error " + errorId + " " + message + " " + errorClass); }
-
-		public static void setContinueSessionMillis(long milliseconds) { Debug.Report("Flurry: continue session millis " + milliseconds); }
-
-		public static void setLogEnabled(bool enabled) { Debug.Report("Flurry: log enabled " + enabled); }
-
-		public static void setUserID(string userId) { Debug.Report("Flurry: user id " + userId); }
-
-		public static void setAge(int age) { Debug.Report("Flurry: age " + age); }
-
-		public static void setReportLocation(bool reportLocation) { Debug.Report("Flurry: report location " + reportLocation); }
 	}
 }

@@ -24,10 +24,6 @@ namespace java.util
 			return null;
 		}
 
-		public object get(object key) { return m_entries.FirstOrDefault(e => object.Equals(e.Key, key)).Value; }
-
-		public int size() { return m_entries.Count; }
-
 		public override string ToString() { return "{" + string.Join(", ", m_entries.Select(e => e.Key + "=" + e.Value)) + "}"; }
 	}
 }

@@ -137,8 +137,6 @@ namespace UnityEngine
 			if (m_rawClass != IntPtr.Zero) JavaHandles.Release(m_rawClass);
 			m_rawObject = m_rawClass = IntPtr.Zero;
 		}
-
-		public override string ToString() { return m_object != null ? m_object.ToString() : m_class.FullName; }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

@@ -411,7 +411,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsNotSerialized) continue;
-					if (!stub && !f.IsPublic && !f.GetCustomAttributes(true).Any(a => a.GetType().Name == "SerializeField")) continue;
+					if (!stub && !f.IsPublic) continue;
 					f.SetValue(dst, Remap(f.GetValue(src), map));
 				}
 			}

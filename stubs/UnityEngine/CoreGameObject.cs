@@ -20,8 +20,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -35,8 +33,6 @@ namespace UnityEngine
 			foreach (var t in components)
 				if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
 		}
-
-		public GameObject gameObject { get { return this; } }
 
 		public Transform transform { get { return m_transform; } }
 

@@ -30,8 +30,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, false); }

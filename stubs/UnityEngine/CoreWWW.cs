@@ -6,22 +6,19 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly Task task;
 
-		public string url { get; private set; }
 		public string error { get; private set; }
-		public string text { get; private set; }
 		public bool isDone { get { return task.IsCompleted; } }
 
 		public WWW(string url)
 		{
-			this.url = url;
-			task = Get();
+			task = Get(url);
 		}
 
-		async Task Get()
+		async Task Get(string url)
 		{
 			var handler = new HttpClientHandler();
 			string proxy = Environment.GetEnvironmentVariable("http_proxy");
@@ -32,7 +29,6 @@ namespace UnityEngine
 				using (var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) })
 				using (var answer = await client.GetAsync(url).ConfigureAwait(false))
 				{
-					text = await answer.Content.ReadAsStringAsync().ConfigureAwait(false);
 					if (!answer.IsSuccessStatusCode) error = (int)answer.StatusCode + " " + answer.ReasonPhrase;
 				}
 			}
@@ -43,7 +39,5 @@ namespace UnityEngine
 		}
 
 		internal bool Wait(float seconds) { return task.Wait(TimeSpan.FromSeconds(seconds)); }
-
-		public void Dispose() { }
 	}
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Screen
@@ -36,7 +35,7 @@ namespace UnityEngine
 		public static int width { get; set; } = 1080;
 		public static int height { get; set; } = 1920;
 		public static float dpi { get; set; } = 440;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static int sleepTimeout { get; set; }
 	}
 
 	public enum SystemLanguage
@@ -82,7 +81,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
@@ -176,12 +175,10 @@ namespace UnityEngine
 			File.WriteAllText(s_filePath, JsonSerializer.Serialize(s_values, new JsonSerializerOptions { WriteIndented = true }));
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return s_values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
+		public static int GetInt(string key) { return s_values.TryGetValue(key, out var v) && v is int i ? i : 0; }
 		public static void SetInt(string key, int value) { s_values[key] = value; Save(); }
 
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return s_values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
+		public static string GetString(string key) { return s_values.TryGetValue(key, out var v) && v is string s ? s : ""; }
 		public static void SetString(string key, string value) { s_values[key] = value ?? ""; Save(); }
 
 		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
@@ -197,7 +194,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }

@@ -112,13 +112,11 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public float volume { get; set; } = 1;
-
 		// There is no audio device: playing prints what plays.
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			if (clip == null) return;
-			Debug.Report("Sound: " + clip.name + " volume " + (volume * volumeScale).ToString("0.##", CultureInfo.InvariantCulture));
+			Debug.Report("Sound: " + clip.name + " volume " + volumeScale.ToString("0.##", CultureInfo.InvariantCulture));
 		}
 	}
 }
