@@ -35,15 +35,10 @@ public class ModeManager : MonoBehaviour {
     /// Seconds with no relic moving before the next move is played.
     /// </summary>
     private const float QUIET_TIME = 0.3f;
-    /// <summary>
-    /// Seconds to wait for a relic to stand on the recorded cell before the move is skipped.
-    /// </summary>
-    private const float MAX_WAIT = 10f;
 
     private string replayMoves = "";
     private int replayIndex;
     private float lastBusyTime;
-    private float waitStart;
     private bool replayLogged;
 
     void Awake() {
@@ -68,7 +63,6 @@ public class ModeManager : MonoBehaviour {
         GameController.instance.mapLoader.restart();
 
         lastBusyTime = Time.time;
-        waitStart = Time.time;
     }
 
     void Update() {
@@ -94,7 +88,6 @@ public class ModeManager : MonoBehaviour {
             }
         }
         if (Time.time - lastBusyTime < QUIET_TIME) {
-            waitStart = Time.time;
             return;
         }
 
@@ -104,21 +97,14 @@ public class ModeManager : MonoBehaviour {
         // A platform may carry the relic away for a while, so the move waits for it to stand on
         // the recorded cell.
         Relic relic = null;
-        if (cell.x >= 0 && cell.x < Map.instance.width && cell.y >= 0 && cell.y < Map.instance.height
-            && Map.instance.tiles[cell.x, cell.y] != null) {
+        if (Map.instance.tiles[cell.x, cell.y] != null) {
             relic = Map.instance.tiles[cell.x, cell.y].GetComponent<Relic>();
         }
         if (relic == null || relic.pos != cell) {
-            if (Time.time - waitStart > MAX_WAIT) {
-                Debug.LogWarning("Replay: no relic at " + cell.ToString() + ", move skipped");
-                replayIndex += 3;
-                waitStart = Time.time;
-            }
             return;
         }
 
         replayIndex += 3;
-        waitStart = Time.time;
         relic.move(dir);
     }
 }
