@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Horizontal paging: scrollPosition counts pages, 1.5 being halfway between pages 1 and 2. A
-/// one-finger drag moves it and on release it slides to the nearest page; a quick flick turns one
-/// page. ScrollStartMoving and ScrollFinishMoving are sent to this object around every movement.
+/// one-finger drag moves it and on release it slides to the nearest page. ScrollStartMoving and
+/// ScrollFinishMoving are sent to this object around every movement.
 /// </summary>
 public class GenericScroll : MonoBehaviour
 {
@@ -19,15 +19,10 @@ public class GenericScroll : MonoBehaviour
 	/// Part of the screen width a finger must travel before the touch counts as a drag.
 	/// </summary>
 	const float DRAG_START = 0.03f;
-	/// <summary>
-	/// A drag released within this many seconds turns a page even when short.
-	/// </summary>
-	const float FLICK_TIME = 0.3f;
 
 	int fingerId = -1;
 	bool dragging;
 	float touchStartX;
-	float touchStartTime;
 	float touchStartScroll;
 	bool moving;
 
@@ -79,7 +74,6 @@ public class GenericScroll : MonoBehaviour
 			fingerId = touch.fingerId;
 			dragging = false;
 			touchStartX = touch.position.x;
-			touchStartTime = Time.time;
 			touchStartScroll = scrollPosition;
 			return;
 		}
@@ -104,16 +98,12 @@ public class GenericScroll : MonoBehaviour
 			return;
 		}
 
-		// Released: a tap does nothing, a drag settles on the nearest page or the next one for a flick.
+		// Released: a tap does nothing, a drag settles on the nearest page.
 		fingerId = -1;
 		if (!dragging)
 			return;
 		dragging = false;
 
-		int target = Mathf.RoundToInt(scrollPosition);
-		int startPage = Mathf.RoundToInt(touchStartScroll);
-		if (target == startPage && Time.time - touchStartTime < FLICK_TIME)
-			target += scrollPosition > touchStartScroll ? 1 : -1;
-		menuPosition = clamp(target);
+		menuPosition = clamp(Mathf.RoundToInt(scrollPosition));
 	}
 }

@@ -7,17 +7,14 @@ using UnityEngine;
 public class GenericScrollIndicator : MonoBehaviour
 {
 	public GameObject[] indicators;
-	/// <summary>
-	/// The scroll whose page is shown; when left empty the scene's one is used.
-	/// </summary>
-	public GenericScroll scroll;
+
+	GenericScroll scroll;
 
 	static readonly Color faded = new Color(1, 1, 1, 0.4f);
 
 	void Start()
 	{
-		if (scroll == null)
-			scroll = FindObjectOfType<GenericScroll>();
+		scroll = FindObjectOfType<GenericScroll>();
 	}
 
 	void Update()

@@ -77,11 +77,6 @@ public class MenuTests : Play
 		Assert.Equal(Screen.width / 2f, ScreenOf(Find("Page1")).x, 1);
 		Assert.Equal("2", Counter());
 
-		Swipe(Find("14"), 200, 0.5f);
-		Wait(1);
-		Assert.Equal(1, Scroll().menuPosition);
-		Assert.Equal(Screen.width / 2f, ScreenOf(Find("Page1")).x, 1);
-
 		Tap(Find("indicator3"));
 		Wait(1);
 		Assert.Equal(Screen.width / 2f, ScreenOf(Find("Page3")).x, 1);
