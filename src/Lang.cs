@@ -10,6 +10,7 @@ public class Lang
 		goBack,
 		rampCantMove,
 		levelCleared,
+		noSolution,
 		movments
 	}
 	
@@ -25,6 +26,7 @@ public class Lang
 		{ LangKey.goBack , "Pulse atrás de nuevo para volver" },
 		{ LangKey.rampCantMove , "Espera a que se detenga\npara mover la reliquia" },
 		{ LangKey.levelCleared , "nivel completado" },
+		{ LangKey.noSolution , "No hay solución para este nivel" },
 		{ LangKey.movments , "Movimientos" }
 	};
 	
@@ -36,6 +38,7 @@ public class Lang
 		{ LangKey.goBack , "Pres back again to go back" },
 		{ LangKey.rampCantMove , "Wait until it stops\nto move the relic" },
 		{ LangKey.levelCleared , "level cleared" },
+		{ LangKey.noSolution , "No solution for this level" },
 		{ LangKey.movments , "Movements" }
 	};
 

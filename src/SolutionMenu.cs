@@ -26,7 +26,7 @@ public class SolutionMenu : MonoBehaviour
 	public void watchButton(){
 		TextAsset solution = Resources.Load<TextAsset> ("Solutions/map" + Util.CURRENT_MAP);
 		if (solution == null) {
-			messageText.text = "No solution for this level";
+			messageText.text = Lang.getTraslation (Lang.LangKey.noSolution);
 			return;
 		}
 

@@ -50,6 +50,8 @@ public class SolutionTests : Play
 		Run("click bulb", "click watch");
 		Wait(2);
 		Assert.Equal("No solution for this level", Find<UnityEngine.UI.Text>("messageText").text);
+		Run("lang Spanish", "click watch");
+		Assert.Equal("No hay solución para este nivel", Find<UnityEngine.UI.Text>("messageText").text);
 		Assert.Equal(ModeManager.EMode.normal, ModeManager.instance.mode);
 		Assert.Equal(4, Cell(Tile("A")).x);
 		NoErrors();
