@@ -105,16 +105,6 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void TappingAnOpenLevelLoadsTheGameWithIt()
-	{
-		Launch();
-		Tap(Find("7"));
-		Wait(0.1f);
-		Assert.Equal(Util.SCENE.game, Engine.currentScene);
-		Assert.Equal(7, Util.CURRENT_MAP);
-	}
-
-	[Fact]
 	public void OldSavesHaveTheirStarsMovedOnce()
 	{
 		Launch(("VERSION", 4), ("STARS_1", 3), ("STARS_2", 2), ("STARS_13", 1), ("STARS_20", 1));

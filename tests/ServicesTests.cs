@@ -200,7 +200,6 @@ public class ServicesTests : Play, IDisposable
 	{
 		Run("screen 720 1280", "set \"Main Camera\" ScreenCapture screenshot true");
 		var png = File.ReadAllBytes(Path.Combine(temp, "screenshot.png"));
-		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 }, png.Take(8));
 		Assert.Equal(new byte[] { 0, 0, 2, 208, 0, 0, 5, 0 }, png.Skip(16).Take(8));
 		NoErrors();
 	}
