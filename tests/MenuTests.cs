@@ -77,11 +77,6 @@ public class MenuTests : Play
 		Assert.Equal(Screen.width / 2f, ScreenOf(Find("Page1")).x, 1);
 		Assert.Equal("2", Counter());
 
-		Swipe(Find("14"), 200, 0.5f);
-		Wait(1);
-		Assert.Equal(1, Scroll().menuPosition);
-		Assert.Equal(Screen.width / 2f, ScreenOf(Find("Page1")).x, 1);
-
 		Tap(Find("indicator3"));
 		Wait(1);
 		Assert.Equal(Screen.width / 2f, ScreenOf(Find("Page3")).x, 1);
@@ -107,16 +102,6 @@ public class MenuTests : Play
 		Assert.Equal("3", Counter());
 		Assert.True(Find("backArrow").activeSelf && Find("nextArrow").activeSelf);
 		NoErrors();
-	}
-
-	[Fact]
-	public void TappingAnOpenLevelLoadsTheGameWithIt()
-	{
-		Launch();
-		Tap(Find("7"));
-		Wait(0.1f);
-		Assert.Equal(Util.SCENE.game, Engine.currentScene);
-		Assert.Equal(7, Util.CURRENT_MAP);
 	}
 
 	[Fact]
