@@ -62,6 +62,11 @@ public class AdmobAd
         AdsManager.instance.OnAdOpening(true);
     }
 
+    public void destroy()
+    {
+        interstitial.Destroy();
+    }
+
     public void show()
     {
         // Cleared before the check, so loaded reads false after any show call, shown or not.

@@ -72,6 +72,12 @@ public class AdsManager : MonoBehaviour {
 			// chartboost has failed as often.
 			admobLoadErrors += 3;
 		}
+		// The only-one modes turn the other network off, so Start and loadAd never create it.
+		if (mode == EMode.onlyAdmob) {
+			enableChartboost = false;
+		} else if (mode == EMode.onlyChartboost) {
+			enableAdmob = false;
+		}
 	}
 	
 	IEnumerator checkInternetConnection(Action<bool> action){
@@ -84,6 +90,7 @@ public class AdsManager : MonoBehaviour {
 		} else {
 			action (true);
 		}     
+		www.Dispose();
 	 } 
 	
 	/// <summary>
@@ -121,14 +128,14 @@ public class AdsManager : MonoBehaviour {
 		yield return StartCoroutine( waitForInternet() );
 		
 		enabled = true;
-		// Ties go to admob.
-		if (admobLoadErrors <= chartboostLoadErrors )
+		// Ties go to admob; a disabled network is never created.
+		if (enableAdmob && (admobLoadErrors <= chartboostLoadErrors || !enableChartboost))
 		{
 			if( enableLogs )
 				Debug.LogWarning(  "AdsManager - Init ADMOB"  );
 			admobAd = new AdmobAd();
 		}
-		else
+		else if (enableChartboost)
 		{
 			if( enableLogs )
 				Debug.LogWarning(  "AdsManager - Init CHARTBOOST"  );
@@ -188,9 +195,11 @@ public class AdsManager : MonoBehaviour {
 	void loadAd() {
 		_nextCreateAllowTime = Time.unscaledTime + 15;
 		// Admob is retried while its errors are at most one more than chartboost's, e.g. 3 admob
-		// versus 2 chartboost still picks admob.
-		if (enableAdmob && admobLoadErrors <= chartboostLoadErrors+1 )
+		// versus 2 chartboost still picks admob; with chartboost off admob is always retried.
+		if (enableAdmob && (admobLoadErrors <= chartboostLoadErrors+1 || !enableChartboost))
 		{
+				if (admobAd != null)
+					admobAd.destroy();
 				admobAd = new AdmobAd();
 		}
 		else if (enableChartboost )

@@ -66,8 +66,7 @@ public class AndroidVolume : MonoBehaviour {
 			new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject activity =
 			unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		// Disposes the player class and activity reference after the call; volumeManager is never
-		// disposed here.
+		// Disposes the manager and player classes and the activity reference after the call.
 		using (unityPlayer) {
 			using (activity) {
 				_androidVolume = volumeManager.CallStatic<int>(
@@ -75,6 +74,7 @@ public class AndroidVolume : MonoBehaviour {
 					activity);
 			}
 		}
+		volumeManager.Dispose();
 		// Cast to float before dividing; integer division would give 0 for every level below
 		// MAX_VOLUME. Example: 9 / 15 = 0.6.
 		_volume = (float)_androidVolume / MAX_VOLUME;
@@ -105,5 +105,6 @@ public class AndroidVolume : MonoBehaviour {
 					_androidVolume);
 			}
 		}
+		volumeManager.Dispose();
 	}
 }

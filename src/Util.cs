@@ -143,5 +143,6 @@ public class Util
 			action(false);
 		else 
 			action(true);
+		www.Dispose();
 	}
 }

@@ -133,7 +133,7 @@ public class ServicesTests : Play, IDisposable
 	}
 
 	[Fact]
-	public void LoadFailuresMoveToChartboostWhichChartboostFirstModeStartsWith()
+	public void LoadFailuresMoveToChartboostWhichChartboostFirstAndOnlyChartboostModesStartWith()
 	{
 		InterstitialAd.failLoads = true;
 		Online();
@@ -144,15 +144,19 @@ public class ServicesTests : Play, IDisposable
 		Restart();
 		Assert.Equal(1, Shown("Chartboost interstitial Default"));
 
-		// A new launch with the menu scene's AdsManager set to chartboostFirst: Chartboost before any failure.
+		// New launches with the menu scene's AdsManager set to chartboostFirst, then onlyChartboost:
+		// Chartboost before any failure, and AdMob never.
 		InterstitialAd.failLoads = false;
-		Debug.lines.Clear();
-		Host.Boot("set AdsManager AdsManager mode chartboostFirst");
-		Online();
-		Tap(Find("1"));
-		Restart();
-		Assert.Equal(1, Shown("Chartboost"));
-		Assert.Equal(0, Shown("AdMob"));
+		foreach (var mode in new[] { "chartboostFirst", "onlyChartboost" })
+		{
+			Debug.lines.Clear();
+			Host.Boot("set AdsManager AdsManager mode " + mode);
+			Online();
+			Tap(Find("1"));
+			Restart();
+			Assert.Equal(1, Shown("Chartboost"));
+			Assert.Equal(0, Shown("AdMob"));
+		}
 		NoErrors();
 	}
 

@@ -50,6 +50,13 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() { return m_loaded; }
 
+		// Releases the ad: it is no longer loaded and raises no more events.
+		public void Destroy()
+		{
+			m_loaded = false;
+			OnAdLoaded = null; OnAdFailedToLoad = null; OnAdOpening = null; OnAdClosed = null;
+		}
+
 		public void Show()
 		{
 			if (!IsLoaded()) return;

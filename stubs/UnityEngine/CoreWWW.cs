@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW
+	public class WWW : IDisposable
 	{
 		readonly Task task;
 
@@ -37,6 +37,9 @@ namespace UnityEngine
 				error = string.IsNullOrEmpty(e.Message) ? e.GetType().Name : e.Message;
 			}
 		}
+
+		// The request's client is released when it answers; nothing else is held.
+		public void Dispose() { }
 
 		internal bool Wait(float seconds) { return task.Wait(TimeSpan.FromSeconds(seconds)); }
 	}
