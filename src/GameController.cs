@@ -81,7 +81,7 @@ public class GameController : MonoBehaviour {
         back = true;
         if (Util.CURRENT_MAP != -1) {
             TextAsset map = Resources.Load<TextAsset>("Maps/map" + (Util.CURRENT_MAP + 1));
-            // Twelve maps to a page; the page checked is the current map's page.
+            // Twelve maps to a page, maps 1 to 12 on page 0, so CURRENT_MAP/12 is the next map's page.
             int page = Util.CURRENT_MAP/12;
 
             if (map != null && ! MenuPage.isLocked(page)) {

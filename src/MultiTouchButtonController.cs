@@ -101,6 +101,8 @@ public class MultiTouchButtonController : MonoBehaviour {
 	}
 
 	void OnDestroy() {
-		instance = null;
+		if (instance == this) {
+			instance = null;
+		}
 	}
 }

@@ -344,6 +344,8 @@ public class Relic : Movable
                 relic.destroy();
                 Sounds.playSound(Sounds.ESound.relicDestroy);
                 result = true;
+                // This relic is gone, so it pairs with one neighbour only.
+                break;
             }
         }
 

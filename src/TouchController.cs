@@ -72,7 +72,9 @@ public class TouchController : MonoBehaviour {
     }
 
     void OnDestroy() {
-        instance = null;
+        if (instance == this) {
+            instance = null;
+        }
     }
 
     /// <summary>

@@ -66,6 +66,8 @@ public class EditorTests : Play
 		PlayerPrefs.SetString("MAPS", "7");
 		PlayerPrefs.SetString("MAP_7", "0920" + new string('0', 180) + "50A");
 		Open();
+		// A second touch controller destroys itself and leaves the first one working.
+		new GameObject("TouchController").AddComponent<MapEditor.TouchController>();
 		Press("clickChange");
 		Assert.True(Find("Rubber").activeInHierarchy);
 		Assert.Null(Find("incTop"));
@@ -75,6 +77,8 @@ public class EditorTests : Play
 		var a = ScreenOf(Find("04 - 00"));
 		var b = ScreenOf(Find("05 - 00"));
 		Run($"touch 0 {a.x} {a.y}", "wait 0.1", $"touch 0 {b.x} {b.y}", "wait 0.1", "up 0");
+		// The release drops every record the stroke's frames left for its finger.
+		Assert.Empty((System.Collections.IList)typeof(MapEditor.MultiTouchButtonController).GetField("listButtonsPressed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(MapEditor.MultiTouchButtonController.instance));
 		Assert.Equal('A', Tile(4, 0));
 		Assert.Equal('A', Tile(5, 0));
 		Press("Block (a)");

@@ -47,6 +47,8 @@ public class GameTests : Play
 	public void AFastSwipeMovesARelicOneCellButNotASlowShortOrBlockedOne()
 	{
 		Open(3);
+		// A second touch controller destroys itself and leaves the first one working.
+		new GameObject("TouchController").AddComponent<TouchController>();
 		var a = Tile("A", 1);
 		Swipe(a, 150, 2);
 		Assert.True(Find("SelectedRelic").transform.position.x == a.transform.position.x);
@@ -74,6 +76,13 @@ public class GameTests : Play
 		Wait(1.5f);
 		Assert.Empty(Object.FindObjectsOfType<Relic>());
 		Assert.Equal(2, Count("Sound: relicDestroy"));
+
+		// An A that lands beside one A and on another clears with one of them only.
+		Util.EDITOR_MAP = "0604" + "aaaaaa" + "aA0000" + "A0a000" + "00A000" + "201";
+		Open(-1);
+		Move(Tile("A", 2), -1);
+		Assert.Single(Object.FindObjectsOfType<Relic>());
+		Assert.Equal(1, Relic.relicCount);
 		NoErrors();
 	}
 

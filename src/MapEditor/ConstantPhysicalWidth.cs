@@ -28,7 +28,7 @@ public class ConstantPhysicalWidth : MonoBehaviour {
 	}
 
 	void updateWidth() {
-		float dpi = Screen.dpi;
+		float dpi = Screen.dpi > 0 ? Screen.dpi : COMPUTER_DPI;
 		float pixelWidth = Screen.width / dpi;
 		float constantWidth = 8.715547f;
 		RectTransform _rectTransform = GetComponent<RectTransform>();

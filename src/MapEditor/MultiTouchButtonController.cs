@@ -114,10 +114,11 @@ namespace MapEditor
 			if (index == -1)
 				return;
 			
-			// The first record for this finger is taken and dropped whatever the release position.
-			// buttonUp goes to its button if that object still exists.
+			// The first record for this finger is taken, and every record of the finger (pressing
+			// adds one a frame) is dropped, whatever the release position. buttonUp goes to its
+			// button if that object still exists.
 			ButtonSeleced bs = listButtonsPressed[index];
-			listButtonsPressed.RemoveAt(index);
+			listButtonsPressed.RemoveAll(xx=>xx.fingerId == fingerID);
 			
 			//Enviamos mensaje hacia el boton:
 
@@ -143,7 +144,8 @@ namespace MapEditor
 
 		void OnDestroy()
 		{
-			instance = null;
+			if (instance == this)
+				instance = null;
 		}
 	}
 

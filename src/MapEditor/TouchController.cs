@@ -71,7 +71,8 @@ namespace MapEditor
 
 		void OnDestroy()
 		{
-			instance = null;
+			if (instance == this)
+				instance = null;
 		}
 
 		public static Vector2 getFingerPosition (int fingerID, out bool error)
