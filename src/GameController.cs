@@ -153,17 +153,17 @@ public class GameController : MonoBehaviour {
     }
 
     public void updateBackground() {
-        if ((float)Screen.height > (float)Screen.width * 2) {
+        if (Screen.height > Screen.width * 2) {
             // On very tall screens the background scales with height to fill the view.
-            float scale = (float)Camera.main.orthographicSize * Screen.height / Screen.width / 2;
+            float scale = Camera.main.orthographicSize * Screen.height / Screen.width / 2;
             background.localScale = new Vector3(scale, scale, scale);
         } else {
-            float scale = (float)Camera.main.orthographicSize * Screen.width / Screen.height * 2f;
+            float scale = Camera.main.orthographicSize * Screen.width / Screen.height * 2f;
             background.localScale = new Vector3(scale, scale, scale);
         }
-        float markerSize = ((float)Camera.main.orthographicSize * 2);
+        float markerSize = (Camera.main.orthographicSize * 2);
         // Limit for a random vertical offset, kept so the background does not show a gap.
-        float scaleLimit = ((float)Camera.main.orthographicSize * 2f * Screen.width/(float)Screen.height * 1600 / 800 - markerSize) / 2 * 0.99f;
+        float scaleLimit = (Camera.main.orthographicSize * 2f * Screen.width/Screen.height * 1600 / 800 - markerSize) / 2 * 0.99f;
         background.position = new Vector3(0, Random.Range(-scaleLimit, scaleLimit), background.position.z);
         // Random.Range with ints leaves out the top value, so this chooses background1 to
         // background3.
