@@ -48,26 +48,26 @@ public class AnimatedButton : MonoBehaviour {
 		}
 		
 		_animationStatus += Time.deltaTime;
-		Vector3 ts = transform.localScale;
-		ts.x = ts.x + Time.deltaTime * velocidadCambioTamano;
+		Vector3 scale = transform.localScale;
+		scale.x = scale.x + Time.deltaTime * velocidadCambioTamano;
 		// y moves in proportion to x so the aspect ratio stays the same.
-		ts.y = ts.y + Time.deltaTime * velocidadCambioTamano * _normalScale.y/_normalScale.x;
+		scale.y = scale.y + Time.deltaTime * velocidadCambioTamano * _normalScale.y/_normalScale.x;
 		
-		if (ts.x > _normalScale.x*(1+incrementarTamano)) {
-			ts.x = _normalScale.x*(1+incrementarTamano);
-			ts.y = _normalScale.y*(1+incrementarTamano);
+		if (scale.x > _normalScale.x*(1+incrementarTamano)) {
+			scale.x = _normalScale.x*(1+incrementarTamano);
+			scale.y = _normalScale.y*(1+incrementarTamano);
 			velocidadCambioTamano = -Mathf.Abs(velocidadCambioTamano);
 			_animationStatus = 0;
 		}
 		
-		if (ts.x < _normalScale.x) {
-			ts.x = _normalScale.x;
-			ts.y = _normalScale.y;
+		if (scale.x < _normalScale.x) {
+			scale.x = _normalScale.x;
+			scale.y = _normalScale.y;
 			velocidadCambioTamano = Mathf.Abs(velocidadCambioTamano);
 			_animationStatus = 0;
 		}
 		
-		transform.localScale = ts;
+		transform.localScale = scale;
 	}
 	
 	void buttonDown() {
