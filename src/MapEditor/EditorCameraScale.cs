@@ -4,7 +4,7 @@ namespace MapEditor
 {
 	public class EditorCameraScale : MonoBehaviour
 	{
-		private const float INTERFACE_SIZE = (float)0.11;
+		private const float INTERFACE_SIZE = 0.11f;
 
 		public float cameraScaleMaxZoom { get; set; }
 
@@ -39,14 +39,14 @@ namespace MapEditor
 			// max1 is (height+0.2)/(1-g): height 10 with g 0.11 gives about 11.46. On 1080x1920,
 			// width 10 gives max2 of 10.2*1.78, about 18.13, so the max zoom is about 9.07.
 			float g = EditorController.instance.paletteController.paintPaletteActive?
-				(float)0.21
+				0.21f
 				:
 				INTERFACE_SIZE;
 
 			//Limite para un MapWidth ideal
 			float max1 = (editorGenerateMap.height+0.2f)*(1+(g/(1-g)));
 			//Limite para un MapHeight ideal
-			float max2 = ((float)editorGenerateMap.width+0.2f)*Screen.height/Screen.width;
+			float max2 = (editorGenerateMap.width+0.2f)*Screen.height/Screen.width;
 			//El limite es el mas grande de los dos
 			float max = (max1 > max2)?max1:max2;
 			

@@ -11,7 +11,7 @@ namespace MapEditor
 		/// Computed once when the class loads as 5% of width plus 5% of height. On 1080x1920 that
 		/// is 54+96=150 pixels, and the sum is the same after rotation.
 		/// </summary>
-		private static float MOVEMENT_ERROR = (float)0.05*Screen.width + (float)0.05*Screen.height;
+		private static float MOVEMENT_ERROR = 0.05f*Screen.width + 0.05f*Screen.height;
 
 		/// <summary>
 		/// Pressing messages are sent only while this is set.

@@ -106,7 +106,7 @@ namespace MapEditor
                 // Centres the row on the palette's origin horizontally; in two-line mode the rows
                 // sit at y 0.5 and -0.5.
                 element.transform.localPosition = new Vector3(
-                x - (float)_elementsPerLine / 2f + (_2lines ? .5f : 1.5f),
+                x - _elementsPerLine / 2f + (_2lines ? .5f : 1.5f),
                 (_2lines ? .5f : 0f) - y);
                 i++;
             }
@@ -196,7 +196,7 @@ namespace MapEditor
 
             // The previous selection is dimmed before the new one is made opaque, so only one
             // element appears selected.
-            if ((bool)spriteSelected)
+            if (spriteSelected)
             {
                 spriteSelected.color = transparentColor;
             }

@@ -26,7 +26,7 @@ public class PanelAlingment : MonoBehaviour {
 	void updatePanels() {
 		float dpi = Screen.dpi;
 
-		int pixelWidth = Mathf.RoundToInt(480);
+		int pixelWidth = 480;
 
 		float pixelHeigth = Screen.height / dpi;
 		int heightCentralPanel = Mathf.RoundToInt(320.00003f/pixelHeigth);
