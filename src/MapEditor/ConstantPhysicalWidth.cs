@@ -29,10 +29,10 @@ public class ConstantPhysicalWidth : MonoBehaviour {
 
 	void updateWidth() {
 		float dpi = Screen.dpi > 0 ? Screen.dpi : COMPUTER_DPI;
-		float pixelWidth = Screen.width / dpi;
+		float widthInches = Screen.width / dpi;
 		float constantWidth = 8.715547f;
 		RectTransform _rectTransform = GetComponent<RectTransform>();
-		int totalWidth = Mathf.RoundToInt((float)Screen.width/Screen.height * 3f/4f * width * 800 * constantWidth / pixelWidth);
+		int totalWidth = Mathf.RoundToInt((float)Screen.width/Screen.height * 3f/4f * width * 800 * constantWidth / widthInches);
 		_rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, totalWidth);
 		// The toggle sits at the panel's right edge, 10% of its width and 3.88 times as tall. Its
 		// collider is 1.5 times larger for easier touches.

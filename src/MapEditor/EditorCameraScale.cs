@@ -74,11 +74,11 @@ namespace MapEditor
 		void Update()
 		{
 			if (controls.scaling) {
-				StartCoroutine(update2());
+				StartCoroutine(scaleAtEndOfFrame());
 			}
 		}
 		
-		System.Collections.IEnumerator update2() {
+		System.Collections.IEnumerator scaleAtEndOfFrame() {
 			yield return new WaitForEndOfFrame();
 			// The size is clamped before the scroll limits and palettes are updated.
 			Camera.main.orthographicSize /= (1+controls.scale);

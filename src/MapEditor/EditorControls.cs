@@ -38,7 +38,7 @@ namespace MapEditor {
 			int i = 0;
 			foreach( Touch touch in Input.touches )
 			{
-				if( i >= 2)
+				if( i >= MAX_TOUCHES)
 				{
 					break;
 				}

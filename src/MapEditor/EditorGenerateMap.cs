@@ -70,12 +70,12 @@ namespace MapEditor {
 						continue;
 					}
 					tile.init();
-					Element element = EditorController.instance.data.elements.Find(element2 => element2.type == tile.type);
+					Element element = EditorController.instance.data.elements.Find(e => e.type == tile.type);
                     if(element == null) {
                         // Types 'a' to 'd' with no element of their own show the 'a' sprite but
                         // keep their own type for saving.
                         if(tile.type >= 'a' && tile.type <= 'd') {
-                            element = EditorController.instance.data.elements.Find(element2 => element2.type == 'a');
+                            element = EditorController.instance.data.elements.Find(e => e.type == 'a');
                             }else{
                             Debug.LogWarning("No se reconoce el simbolo '" + actualData + "'");
                             i++;

@@ -109,7 +109,7 @@ namespace MapEditor
 		void fingerUp (Vector2 pos, int fingerID, bool multitouch)
 		{
 			//Buscamos la posicion del boton pulsado:
-			int index = listButtonsPressed.FindIndex(xx=>xx.fingerId == fingerID);
+			int index = listButtonsPressed.FindIndex(pressed=>pressed.fingerId == fingerID);
 			//Si no se encuentra...
 			if (index == -1)
 				return;
@@ -118,7 +118,7 @@ namespace MapEditor
 			// adds one a frame) is dropped, whatever the release position. buttonUp goes to its
 			// button if that object still exists.
 			ButtonSeleced bs = listButtonsPressed[index];
-			listButtonsPressed.RemoveAll(xx=>xx.fingerId == fingerID);
+			listButtonsPressed.RemoveAll(pressed=>pressed.fingerId == fingerID);
 			
 			//Enviamos mensaje hacia el boton:
 

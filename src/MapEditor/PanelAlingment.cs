@@ -26,12 +26,12 @@ public class PanelAlingment : MonoBehaviour {
 	void updatePanels() {
 		float dpi = Screen.dpi;
 
-		int pixelWidth = 480;
+		int totalHeight = 480;
 
-		float pixelHeigth = Screen.height / dpi;
-		int heightCentralPanel = Mathf.RoundToInt(320.00003f/pixelHeigth);
+		float heightInches = Screen.height / dpi;
+		int heightCentralPanel = Mathf.RoundToInt(320.00003f/heightInches);
 		topPanel.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, heightCentralPanel);
-		downPanel.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, pixelWidth - heightCentralPanel);
+		downPanel.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, totalHeight - heightCentralPanel);
 
 	}
 }
