@@ -127,8 +127,7 @@ namespace MapEditor
             y = 0;
             while (mapTileInfo.Length > 0)
             {
-                var t = mapTileInfo[0];
-                func(t);
+                func(mapTileInfo[0]);
                 x++;
                 if (x >= originalWidth)
                 {

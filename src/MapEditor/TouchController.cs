@@ -34,14 +34,14 @@ namespace MapEditor
 
 		private Touch[] getNewTouches()
 		{
-			int index = Input.touches.Length - lastTouches.Length;
-			if (index <= 0)
+			int newCount = Input.touches.Length - lastTouches.Length;
+			if (newCount <= 0)
 				return null;
-			Touch[] ret = new Touch[index];
+			Touch[] ret = new Touch[newCount];
 			int i = 0;
 			foreach (Touch t in Input.touches)
 			{
-				if (i >= index)
+				if (i >= newCount)
 					break;
 				if (System.Array.Exists(lastTouches,x => x.fingerId == t.fingerId))
 					continue;
@@ -52,14 +52,14 @@ namespace MapEditor
 
 		private Touch[] getLoseTouches()
 		{
-			int index = lastTouches.Length - Input.touches.Length;
-			if (index <= 0)
+			int lostCount = lastTouches.Length - Input.touches.Length;
+			if (lostCount <= 0)
 				return null;
-			Touch[] ret = new Touch[index];
+			Touch[] ret = new Touch[lostCount];
 			int i = 0;
 			foreach (Touch lastTouch in lastTouches)
 			{
-				if (i >= index)
+				if (i >= lostCount)
 					break;
 				if (System.Array.Exists(Input.touches,x => x.fingerId == lastTouch.fingerId))
 					continue;

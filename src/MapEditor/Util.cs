@@ -30,7 +30,7 @@ namespace MapEditor
         {
             // Holds the current run: '1' to '9' for runs of '1', 'a' to 'z' for runs of 'a', and
             // any other value means no open run.
-            var nothingtype = 'X';
+            var currentRun = 'X';
             var toReturn = Util2.intToChar(int.Parse(map.Substring(0, 2))).ToString();
 
             toReturn += Util2.intToChar(int.Parse(map.Substring(2, 2))).ToString();
@@ -46,50 +46,50 @@ namespace MapEditor
                 }
 
                 // for range de números y letras
-                if (c != '1' && nothingtype >= '1' && nothingtype <= '9')
+                if (c != '1' && currentRun >= '1' && currentRun <= '9')
                 {
-                    toReturn += nothingtype.ToString();
-                    nothingtype = ' ';
+                    toReturn += currentRun.ToString();
+                    currentRun = ' ';
                 }
-                else if (c != 'a' && nothingtype >= 'a' && nothingtype <= 'z')
+                else if (c != 'a' && currentRun >= 'a' && currentRun <= 'z')
                 {
-                    toReturn += nothingtype.ToString();
-                    nothingtype = ' ';
+                    toReturn += currentRun.ToString();
+                    currentRun = ' ';
                 }
 
 
                 if (c == '1')
                 {
                     // A run of '1' tiles caps at nine; e.g. eleven in a row give "9" then "2".
-                    if (nothingtype >= '1' && nothingtype <= '8')
+                    if (currentRun >= '1' && currentRun <= '8')
                     {
-                        nothingtype++;
-                        if (nothingtype == '9')
+                        currentRun++;
+                        if (currentRun == '9')
                         {
-                            toReturn += nothingtype.ToString();
-                            nothingtype = ' ';
+                            toReturn += currentRun.ToString();
+                            currentRun = ' ';
                         }
                     }
                     else
                     {
-                        nothingtype = c;
+                        currentRun = c;
                     }
                 }
                 else if (c == 'a')
                 {
                     // A run of 'a' tiles caps at 26 and is written as 'z' when full.
-                    if (nothingtype >= 'a' && nothingtype < 'z')
+                    if (currentRun >= 'a' && currentRun < 'z')
                     {
-                        nothingtype++;
-                        if (nothingtype == 'z')
+                        currentRun++;
+                        if (currentRun == 'z')
                         {
-                            toReturn += nothingtype.ToString();
-                            nothingtype = ' ';
+                            toReturn += currentRun.ToString();
+                            currentRun = ' ';
                         }
                     }
                     else
                     {
-                        nothingtype = c;
+                        currentRun = c;
                     }
                 }
                 else
@@ -99,10 +99,10 @@ namespace MapEditor
             }
 
             // A run still open at the end of the tiles is written before the trailing characters.
-            if ((nothingtype >= '1' && nothingtype <= '9')
-                || (nothingtype >= 'a' && nothingtype <= 'z'))
+            if ((currentRun >= '1' && currentRun <= '9')
+                || (currentRun >= 'a' && currentRun <= 'z'))
             {
-                toReturn += nothingtype.ToString();
+                toReturn += currentRun.ToString();
             }
 
             toReturn += lastChars;
