@@ -137,8 +137,8 @@ public class MenuController : MonoBehaviour
 
 		indicators.transform.position = new Vector3(0, Util.landscape ? -2.45f : -3.65f , 0);
 
-		foreach (var i in pages) {
-			i.updatePositions ();
+		foreach (var page in pages) {
+			page.updatePositions ();
 		}
 
 		setPagesWidth ();
@@ -211,11 +211,11 @@ public class MenuController : MonoBehaviour
 			background.localScale = new Vector3 (s, s, s);
 		}
 
-		var win = Camera.main.orthographicSize*2;
-		var height = Camera.main.orthographicSize*2 * Screen.width/Screen.height * 1600/800f;
+		var viewHeight = Camera.main.orthographicSize*2;
+		var backgroundHeight = Camera.main.orthographicSize*2 * Screen.width/Screen.height * 1600/800f;
 		// Random vertical offset kept within the part of the background that lies outside the
 		// view.
-		var range = (height - win) / 2 * 0.99f;
+		var range = (backgroundHeight - viewHeight) / 2 * 0.99f;
 		background.position = new Vector3 (0, Random.Range (-range, range), background.position.z);
 
 		// Picks background1 to background3; the upper bound of the int Random.Range is exclusive.
