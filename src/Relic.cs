@@ -56,10 +56,10 @@ public class Relic : Movable
         float time = Time.time - startTouchTime;
 
         // Only horizontal travel counts; swipes under 0.05 inches are ignored as taps.
-        int x = (int)(finishPos - startTouchPos).x;
-        float pX = Util.pixelsToInches(x);
+        int pixelsX = (int)(finishPos - startTouchPos).x;
+        float inchesX = Util.pixelsToInches(pixelsX);
 
-        if (Mathf.Abs(pX) < 0.05f)
+        if (Mathf.Abs(inchesX) < 0.05f)
         {
             return;
         }
@@ -82,7 +82,7 @@ public class Relic : Movable
         }
 
         // Speed test: inches times three per second must reach 1, so slow drags are ignored.
-        if (((Mathf.Abs(pX) * 3) / time) < 1)
+        if (((Mathf.Abs(inchesX) * 3) / time) < 1)
         {
             return;
         }
@@ -108,7 +108,7 @@ public class Relic : Movable
             }
         }
 
-        move(pX>0 ? 1 : -1);
+        move(inchesX>0 ? 1 : -1);
     }
 
     private void buttonPressed(int fingerId)
@@ -128,8 +128,8 @@ public class Relic : Movable
 
         startTouchTime = Time.time;
 
-        bool remove = false;
-        startTouchPos = TouchController.getFingerPosition(touchingID, out remove);
+        bool released = false;
+        startTouchPos = TouchController.getFingerPosition(touchingID, out released);
     }
 
     public void move(int dir)

@@ -53,19 +53,19 @@ public class TouchController : MonoBehaviour {
     }
 
     Touch[] getLoseTouches() {
-        int numeroNuevosToques = lastTouches.Length - Input.touches.Length;
-        if (numeroNuevosToques <= 0) {
+        int numeroToquesPerdidos = lastTouches.Length - Input.touches.Length;
+        if (numeroToquesPerdidos <= 0) {
             return null;
         }
-        Touch[] loseToques = new Touch[numeroNuevosToques];
+        Touch[] loseToques = new Touch[numeroToquesPerdidos];
 
-        int indiceNuevoToque = 0;
+        int indiceToquePerdido = 0;
         foreach (Touch lastTouch in lastTouches) {
-            if (indiceNuevoToque >= numeroNuevosToques) {
+            if (indiceToquePerdido >= numeroToquesPerdidos) {
                 break;
             }
             if (!Array.Exists(Input.touches, x => x.fingerId == lastTouch.fingerId)) {
-                loseToques[indiceNuevoToque++] = lastTouch;
+                loseToques[indiceToquePerdido++] = lastTouch;
             }
         }
         return loseToques;
