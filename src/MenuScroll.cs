@@ -20,9 +20,9 @@ public class MenuScroll : MonoBehaviour
 
 		// Opens on the world of the last level played, 12 levels per world; a missing key gives (0
 		// - 1) / 12 = 0.
-		int lastLevelPlayed =  (PlayerPrefs.GetInt ("LAST_LEVEL_PLAYED") - 1) / 12;
+		int lastPlayedWorld =  (PlayerPrefs.GetInt ("LAST_LEVEL_PLAYED") - 1) / 12;
 
-		_genericScroll.setNumMenu(lastLevelPlayed);
+		_genericScroll.setNumMenu(lastPlayedWorld);
 	}
 
 	public void updateTabsDistance(){

@@ -75,7 +75,7 @@ public class MultiTouchButtonController : MonoBehaviour {
 	
 	void fingerUp(Vector2 pos, int fingerID, bool multitouch) {
 		//Buscando con que boton del dedo se ha pulsado
-		int index = listButtonsPressed.FindIndex(xx => xx.fingerId == fingerID);
+		int index = listButtonsPressed.FindIndex(pressed => pressed.fingerId == fingerID);
 		if (index == -1) return;
 		ButtonSeleced bs = listButtonsPressed[index];
 		listButtonsPressed.RemoveAt(index);

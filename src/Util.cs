@@ -88,8 +88,8 @@ public class Util
 	/// </summary>
 	public static bool screenChangeRotation()
 	{
-		bool auxLandscape = Screen.width > Screen.height;
-		if (landscape == auxLandscape)
+		bool isLandscape = Screen.width > Screen.height;
+		if (landscape == isLandscape)
 			return false;
 		
 		landscape = !landscape;
