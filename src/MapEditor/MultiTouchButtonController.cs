@@ -11,7 +11,7 @@ namespace MapEditor
 		/// Computed once when the class loads as 5% of width plus 5% of height. On 1080x1920 that
 		/// is 54+96=150 pixels, and the sum is the same after rotation.
 		/// </summary>
-		private static float MOVEMENT_ERROR = (float)0.05*Screen.width + (float)0.05*Screen.height;
+		private static float MOVEMENT_ERROR = 0.05f*Screen.width + 0.05f*Screen.height;
 
 		/// <summary>
 		/// Pressing messages are sent only while this is set.
@@ -109,7 +109,7 @@ namespace MapEditor
 		void fingerUp (Vector2 pos, int fingerID, bool multitouch)
 		{
 			//Buscamos la posicion del boton pulsado:
-			int index = listButtonsPressed.FindIndex(xx=>xx.fingerId == fingerID);
+			int index = listButtonsPressed.FindIndex(pressed=>pressed.fingerId == fingerID);
 			//Si no se encuentra...
 			if (index == -1)
 				return;
@@ -118,7 +118,7 @@ namespace MapEditor
 			// adds one a frame) is dropped, whatever the release position. buttonUp goes to its
 			// button if that object still exists.
 			ButtonSeleced bs = listButtonsPressed[index];
-			listButtonsPressed.RemoveAll(xx=>xx.fingerId == fingerID);
+			listButtonsPressed.RemoveAll(pressed=>pressed.fingerId == fingerID);
 			
 			//Enviamos mensaje hacia el boton:
 
