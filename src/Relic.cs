@@ -423,7 +423,7 @@ public class Relic : Movable
         {
             GameController.instance.compleateGame();
         }
-        if (Moving && Moving )
+        if (Moving)
         {
             // A relic destroyed mid-move also releases its old cell and lets the relic above fall.
             if (Map.instance.tiles[lastPos.x, lastPos.y] == gameObject || Map.instance.tiles[lastPos.x, lastPos.y] == null) 

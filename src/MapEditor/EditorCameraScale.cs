@@ -74,11 +74,11 @@ namespace MapEditor
 		void Update()
 		{
 			if (controls.scaling) {
-				StartCoroutine(scaleAtEndOfFrame());
+				StartCoroutine(update2());
 			}
 		}
 		
-		System.Collections.IEnumerator scaleAtEndOfFrame() {
+		System.Collections.IEnumerator update2() {
 			yield return new WaitForEndOfFrame();
 			// The size is clamped before the scroll limits and palettes are updated.
 			Camera.main.orthographicSize /= (1+controls.scale);

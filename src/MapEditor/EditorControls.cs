@@ -55,8 +55,8 @@ namespace MapEditor {
 			
 			if(numTouches == 2){
 				if(_scaling){
-					Touch touch1 =  (Touch) Input.touches.GetValue(0);
-					Touch touch2 =  (Touch) Input.touches.GetValue(1);
+					Touch touch1 =  Input.touches[0];
+					Touch touch2 =  Input.touches[1];
 					
 					Vector2 touch1Location = (new Vector2(touch1.position.x,Screen.height-touch1.position.y)) / _pixelInches;
 					Vector2 touch2Location = (new Vector2(touch2.position.x,Screen.height-touch2.position.y)) / _pixelInches;
@@ -76,8 +76,8 @@ namespace MapEditor {
 					// stays 0 instead of jumping.
 					_scaling = true;
 					_scale = 0;
-					Touch touch1 =  (Touch) Input.touches.GetValue(0);
-					Touch touch2 =  (Touch) Input.touches.GetValue(1);
+					Touch touch1 =  Input.touches[0];
+					Touch touch2 =  Input.touches[1];
 					
 					Vector2 touch1Location = (new Vector2(touch1.position.x,Screen.height-touch1.position.y)) / _pixelInches;
 					Vector2 touch2Location = (new Vector2(touch2.position.x,Screen.height-touch2.position.y)) / _pixelInches;
