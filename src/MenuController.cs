@@ -175,12 +175,12 @@ public class MenuController : MonoBehaviour
 	public void clickGame(int numGame)
 	{
 		Util.CURRENT_MAP = numGame;
-		SceneManager.LoadScene (1);
+		SceneManager.LoadScene (Util.SCENE.game);
 	}
 
 	public void openEditor()
 	{
-		SceneManager.LoadScene (2);
+		SceneManager.LoadScene (Util.SCENE.editor);
 	}
 
 	void setPagesWidth(){
